@@ -1,0 +1,6 @@
+public enum DialogueSpeaker
+{
+    Blossom,
+    Bubbles,
+    Buttercup
+}

@@ -1,0 +1,6 @@
+public enum PPG
+{
+    Blossom,
+    Bubbles,
+    Buttercup
+}
