@@ -10,6 +10,7 @@ public class UniWebView : MonoBehaviour
     public string html;
     public string baseUrl;
     public bool shown;
+    public bool toolBarShown;
 
     public event System.Action<UniWebView, bool, string> OnLoadComplete;
 
@@ -21,7 +22,7 @@ public class UniWebView : MonoBehaviour
 
     public void Show(bool _fade, UniWebViewTransitionEdge _edge, float _duration, System.Action _finishAction) { shown = true; }
 
-    public void ShowToolBar(bool _show) { }
+    public void ShowToolBar(bool _show) { toolBarShown = _show; }
 
     void Update()
     {

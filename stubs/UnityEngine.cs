@@ -31,10 +31,10 @@ public static class Engine
     /// <summary>
     /// Takes an object out of the scene as a prefab asset, which Resources.Load serves by its path.
     /// </summary>
-    public static GameObject Prefab(GameObject _prefab, string _path = "")
+    public static GameObject Prefab(GameObject _prefab, string _path = null)
     {
         scene.RemoveAll(go => _prefab.tree().Contains(go));
-        prefabs[_path] = _prefab;
+        if (_path != null) prefabs[_path] = _prefab;
         return _prefab;
     }
 
