@@ -24,13 +24,13 @@ public static class Program
 
     public static int Main(string[] _args)
     {
-        Action<string[]> job = jobs.FirstOrDefault(j => j.Key.Split(' ')[0] == _args.FirstOrDefault()).Value;
-        if (job == null || _args.Length < jobs.Keys.First(k => k.StartsWith(_args[0])).Count(c => c == '<') + 1)
+        KeyValuePair<string, Action<string[]>> job = jobs.FirstOrDefault(j => j.Key.Split(' ')[0] == _args.FirstOrDefault());
+        if (job.Value == null || _args.Length <= job.Key.Count(c => c == '<'))
         {
             Console.WriteLine("jobs: " + string.Join(" | ", jobs.Keys));
             return 1;
         }
-        job(_args.Skip(1).ToArray());
+        job.Value(_args.Skip(1).ToArray());
         return 0;
     }
 
