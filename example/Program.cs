@@ -53,9 +53,9 @@ public static class Program
     /// </summary>
     public static T Set<T>(T _component, string _field, object _value)
     {
-        Type type = _component.GetType();
-        while (type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic) == null) type = type.BaseType;
-        type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_component, _value);
+        FieldInfo field = null;
+        for (Type type = _component.GetType(); field == null; type = type.BaseType) field = type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic);
+        field.SetValue(_component, _value);
         return _component;
     }
 

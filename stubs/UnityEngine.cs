@@ -33,7 +33,7 @@ public static class Engine
     /// </summary>
     public static GameObject Prefab(GameObject _prefab, string _path = null)
     {
-        scene.RemoveAll(go => _prefab.tree().Contains(go));
+        _prefab.leaveScene();
         if (_path != null) prefabs[_path] = _prefab;
         return _prefab;
     }
@@ -158,10 +158,15 @@ public class GameObject : Object
         return transform.children.SelectMany(child => child.gameObject.tree()).Prepend(this);
     }
 
+    internal void leaveScene()
+    {
+        foreach (GameObject go in tree()) Engine.scene.Remove(go);
+    }
+
     internal override void remove()
     {
         transform.SetParent(null, false);
-        Engine.scene.RemoveAll(go => tree().Contains(go));
+        leaveScene();
     }
 }
 
