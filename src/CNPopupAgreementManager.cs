@@ -42,6 +42,7 @@ public class CNPopupAgreementManager : MonoBehaviour
             _webView.url = TermsOfUseURL;
             _webView.Load();
             
+            _webView.OnLoadComplete -= OnLoadComplete;
             _webView.OnLoadComplete += OnLoadComplete;
         }
         else
@@ -66,6 +67,7 @@ public class CNPopupAgreementManager : MonoBehaviour
             _webView.url = PrivacyPolicyURL;
             _webView.Load();
             
+            _webView.OnLoadComplete -= OnLoadComplete;
             _webView.OnLoadComplete += OnLoadComplete;
         }
         else
