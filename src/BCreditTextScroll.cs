@@ -61,9 +61,9 @@ public class BCreditTextScroll : BBaseOverlay
     protected override void Start()
     {
         var allCreditsLines = Resources.Load("Prefabs/UI/credits") as TextAsset;
-        // Blank lines are dropped. Each other line must hold an id, a tab, then text, since
-        // convertLine reads split[1].
-        lines = new LinkedList<string>(allCreditsLines.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
+        // Lines end at \n or \r\n and blank ones are dropped. Each other line must hold an id, a
+        // tab, then text, since convertLine reads split[1].
+        lines = new LinkedList<string>(allCreditsLines.text.Split(new[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries));
         currentLine = lines.First;
         BAudioManager.Instance.PlayMusic(creditsMusic, null, 0f, tweenTime, 0);
     }

@@ -30,7 +30,7 @@ public class JobTests
     [Fact]
     public void CreditsRemoveItemsPastTheTopAndStartAgain()
     {
-        // credits.txt holds a blank line and ends with a newline.
+        // credits.txt ends lines with \r\n and holds a blank line.
         string log = output(() => CreditsJob.Run(CreditsJob.Seconds));
         Assert.Contains("removed GameLogo \"\" y=780 h=400", log);
         Assert.Matches("removed CNLogo .*\n.* all removed; reading starts again\n.* spawned GameLogo", log);
