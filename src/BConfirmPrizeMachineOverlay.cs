@@ -25,33 +25,33 @@ public class BConfirmPrizeMachineOverlay : BBaseOverlay
             return;
         }
         GameObject prefab = Resources.Load<GameObject>("Prefabs/UI/ConfirmPrizeMachineOverlay");
-        var Instance = GameObject.Instantiate(prefab).GetComponent<BConfirmPrizeMachineOverlay>();
-        Instance.costText.text = 200u.ToString();
-        Instance.gameObject.SetActive(true);
-        Instance.animateInScale();
-        Instance.confirm.gameObject.SetActive(true);
+        var overlay = GameObject.Instantiate(prefab).GetComponent<BConfirmPrizeMachineOverlay>();
+        overlay.costText.text = 200u.ToString();
+        overlay.gameObject.SetActive(true);
+        overlay.animateInScale();
+        overlay.confirm.gameObject.SetActive(true);
         // Each button runs its callback, animates out, then destroys the overlay. Listeners on
         // both buttons are cleared at once, so a tap during the out animation cannot fire a second
         // callback.
-        Instance.confirm.onClick.AddListener(() =>
+        overlay.confirm.onClick.AddListener(() =>
         {
             if (_onConfirm != null) _onConfirm();
-            Instance.animateOutScale().OnComplete(() =>
+            overlay.animateOutScale().OnComplete(() =>
             {
-                Destroy(Instance.gameObject);
+                Destroy(overlay.gameObject);
             });
-            Instance.confirm.onClick.RemoveAllListeners();
-            Instance.cancel.onClick.RemoveAllListeners();
+            overlay.confirm.onClick.RemoveAllListeners();
+            overlay.cancel.onClick.RemoveAllListeners();
         });
-        Instance.cancel.onClick.AddListener(() =>
+        overlay.cancel.onClick.AddListener(() =>
         {
             if (_onCancel != null) _onCancel();
-            Instance.animateOutScale().OnComplete(() =>
+            overlay.animateOutScale().OnComplete(() =>
             {
-                Destroy(Instance.gameObject);
+                Destroy(overlay.gameObject);
             });
-            Instance.confirm.onClick.RemoveAllListeners();
-            Instance.cancel.onClick.RemoveAllListeners();
+            overlay.confirm.onClick.RemoveAllListeners();
+            overlay.cancel.onClick.RemoveAllListeners();
         });
     }
 
