@@ -75,7 +75,7 @@ public class BCreditTextScroll : BBaseOverlay
         {
             // A new item spawns only when none exist or the newest has risen above the bottom
             // edge, at most one per frame.
-            if (toScroll.Count == 0 || toScroll.Last.Value.transform.localPosition.y > -BCreditTextScroll.halfScreenHeight)
+            if (toScroll.Count == 0 || toScroll.Last.Value.transform.localPosition.y > -halfScreenHeight)
             {
                 if (currentLine != null)
                 {
@@ -85,7 +85,7 @@ public class BCreditTextScroll : BBaseOverlay
             }
             foreach (var go in toScroll)
             {
-                go.transform.position += Vector3.up * Time.deltaTime * (scrollSpeed * ((float)Screen.height / BCreditTextScroll.baseScreenResolution));
+                go.transform.position += Vector3.up * Time.deltaTime * (scrollSpeed * (Screen.height / baseScreenResolution));
             }
         }
         if (toScroll.Count > 0)
@@ -98,10 +98,10 @@ public class BCreditTextScroll : BBaseOverlay
 
             // Removes the oldest item once its bottom edge, centre y minus half height, is above
             // +576.
-            if (y - rt.rect.height / 2 > BCreditTextScroll.halfScreenHeight)
+            if (y - rt.rect.height / 2 > halfScreenHeight)
             {
                 toScroll.RemoveFirst();
-                Destroy(first.gameObject);
+                Destroy(first);
                 if (toScroll.Count == 0)
                 {
                     // Once every item has left, reading restarts at the first line, so the credits
@@ -223,13 +223,13 @@ public class BCreditTextScroll : BBaseOverlay
                 itemAboveNewest = CreditItem.Normal;
             }
 
-            var tmpbuilder = spawnedObject.GetComponent<TextMeshProUGUI>();
+            var textMesh = spawnedObject.GetComponent<TextMeshProUGUI>();
 
-            tmpbuilder.text = text;
+            textMesh.text = text;
 
-            var pv = tmpbuilder.GetPreferredValues();
+            var pv = textMesh.GetPreferredValues();
 
-            rt = tmpbuilder.GetComponent<RectTransform>();
+            rt = textMesh.GetComponent<RectTransform>();
 
             // Text items take TMP's preferred size plus 10 above and below. A preferred height of
             // 40 becomes 60.
@@ -241,7 +241,7 @@ public class BCreditTextScroll : BBaseOverlay
 
         float spacing = getSpacingForPair(aboveItem, itemAboveNewest);
 
-        float yHalfScreen = -BCreditTextScroll.halfScreenHeight;
+        float yHalfScreen = -halfScreenHeight;
 
         Vector3 spawnAbove = toScroll.Count == 0 ? new Vector3(0, yHalfScreen) : toScroll.Last.Value.transform.localPosition;
 

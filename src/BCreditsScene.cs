@@ -10,8 +10,7 @@ public class BCreditsScene : MonoBehaviour
     IEnumerator Start()
     {
         BScreenFade.StartFadeToClear(1f, true, null, 0.2f);
-        var gobj = gameObject;
-        BCreditTextScroll scroll = gobj.GetComponent<BCreditTextScroll>();
+        BCreditTextScroll scroll = GetComponent<BCreditTextScroll>();
         yield return new WaitForSecondsRealtime(1.5f);
         scroll.AllowScrolling = true;
         Destroy(this);

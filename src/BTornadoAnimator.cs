@@ -178,7 +178,7 @@ public class BTornadoAnimator : MonoBehaviour
             // Target is the direction times SpawnDistance, offset from the enemy lead and 100
             // units lower.
             Vector3 target = prevLoc * DesignValues.NormalSuperMove.SpawnDistance.floatValue + BattleManager.EnemyPartyLead.transform.position + new Vector3(0f, -100f, 0f);
-            tornadoAnimation.transform.parent.transform.DOLocalMove(target, 0.6f).SetEase(Ease.InOutQuad);
+            tornadoAnimation.transform.parent.DOLocalMove(target, 0.6f).SetEase(Ease.InOutQuad);
             // Waiting the same 0.6 s as the tween makes the hit effect and fake hit land as the
             // tornado arrives.
             yield return new WaitForSeconds(0.6f);
@@ -186,7 +186,7 @@ public class BTornadoAnimator : MonoBehaviour
             BattleManager.EnemyPartyLead.DoFakeTakeHitForSuper();
         }
         // After the fourth pass, the tornado leaves to 400 units below the player lead.
-        tornadoAnimation.transform.parent.transform.DOMove(BattleManager.PlayerPartyLead.transform.position + new Vector3(0f, -400f), 0.6f).SetEase(Ease.InOutQuad);
+        tornadoAnimation.transform.parent.DOMove(BattleManager.PlayerPartyLead.transform.position + new Vector3(0f, -400f), 0.6f).SetEase(Ease.InOutQuad);
         yield return new WaitForSeconds(0.6f);
         blossomAnimation.gameObject.SetActive(false);
         buttercupAnimation.gameObject.SetActive(false);

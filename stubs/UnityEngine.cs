@@ -120,8 +120,6 @@ public class GameObject : Object
 
     public bool activeSelf { get; private set; }
 
-    public GameObject gameObject { get { return this; } }
-
     public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
     public GameObject(string _name, params Type[] _components)
