@@ -75,7 +75,7 @@ public class BTornadoAnimator : MonoBehaviour
             default:
                 // Any other value throws before anything plays, so no later step of the attack
                 // runs.
-                throw new System.ArgumentOutOfRangeException(PlayerManager.GetActiveGirl() + " in Start of BTornadoAttack was not an expected value!!");
+                throw new System.ArgumentOutOfRangeException(PlayerManager.GetActiveGirl() + " in Start of BTornadoAnimator was not an expected value!!");
         }
 
         activeGirlAnimation.Play(activeGirlName + "Start");
